@@ -6,7 +6,6 @@
 namespace cms.stubs
 {
 	using System;
-	using System.Collections.Generic;
 	using System.IO;
 	using System.Net;
 	using System.Net.Sockets;
