@@ -7,8 +7,6 @@ namespace cms.components
 	using System.Web.UI.HtmlControls;
 	using System.Configuration;
 	using System.Data.SqlClient;
-	using System.Security.Cryptography;
-	using System.Text;
 
 	/// <summary>
 	///		Summary description for login.
@@ -47,17 +45,10 @@ namespace cms.components
 
 		protected void btnLogin_Click(object sender, System.EventArgs e)
 		{
-			//Hash the password as register does
-			MD5CryptoServiceProvider Prov = new System.Security.Cryptography.MD5CryptoServiceProvider();
-			byte[] HashBytes = Prov.ComputeHash(System.Text.Encoding.ASCII.GetBytes(txtPassword.Text));
-			StringBuilder sb = new StringBuilder();
-			foreach (byte b in HashBytes)
-				sb.Append(b.ToString("x2"));
-
 			SqlConnection MyConnection = new SqlConnection(ConfigurationSettings.AppSettings["connString"]);
 			SqlDataAdapter MyCommand = new SqlDataAdapter("SELECT User_Name, User_VerCode FROM gk_Users WHERE User_Name=@UserName AND User_Password=@UserPassword", MyConnection);
 			MyCommand.SelectCommand.Parameters.AddWithValue("@UserName", txtUserName.Text.Trim());
-			MyCommand.SelectCommand.Parameters.AddWithValue("@UserPassword", sb.ToString());
+			MyCommand.SelectCommand.Parameters.AddWithValue("@UserPassword", register.HashPassword(txtPassword.Text));
 			DataSet ds = new DataSet("ds");
 			MyCommand.Fill(ds, "Users");
 

@@ -95,18 +95,12 @@ namespace cms.components
 					sb.Append(b.ToString("x2"));
 
 				//Now create a password
-				MD5CryptoServiceProvider Prov = new System.Security.Cryptography.MD5CryptoServiceProvider();
-				byte[] ProvBytes = System.Text.Encoding.ASCII.GetBytes(txtPassword.Text);
-
-				HashBytes = Prov.ComputeHash(ProvBytes);
-				StringBuilder sb2 = new StringBuilder();
-				foreach (byte b in HashBytes)
-					sb2.Append(b.ToString("x2"));
+				string Password = HashPassword(txtPassword.Text);
 
 				SqlParameter paramCode = MyInsertCommand.Parameters.Add(new SqlParameter("@UserVerCode", SqlDbType.Char, 50));
 				paramCode.Value = sb.ToString();
 				SqlParameter paramPassword = MyInsertCommand.Parameters.Add(new SqlParameter("@UserPassword", SqlDbType.Char, 50));
-				paramPassword.Value = sb2.ToString();
+				paramPassword.Value = Password;
           
 				MyConnection.Open();
 				MyInsertCommand.ExecuteNonQuery();      
@@ -140,6 +134,19 @@ namespace cms.components
 				lblMessage.Text = "An email has been sent to the address you provided, please check your email and follow the link specified";
 			}
 
+		}
+
+		//The password as gk_Users holds it: MD5, lower-case hex
+		internal static string HashPassword(string Password)
+		{
+			MD5CryptoServiceProvider Prov = new System.Security.Cryptography.MD5CryptoServiceProvider();
+			byte[] ProvBytes = System.Text.Encoding.ASCII.GetBytes(Password);
+
+			byte[] HashBytes = Prov.ComputeHash(ProvBytes);
+			StringBuilder sb2 = new StringBuilder();
+			foreach (byte b in HashBytes)
+				sb2.Append(b.ToString("x2"));
+			return sb2.ToString();
 		}
 	}
 }
