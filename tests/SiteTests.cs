@@ -51,9 +51,9 @@ namespace cms.Tests
 			Assert.Equal(HttpStatusCode.Found, Post("?login", "btnLogin", "txtUserName", name, "txtPassword", password).StatusCode);
 		}
 
-		string Register(string name, string password, string confirm)
+		string Register(string name, string password, string confirm, string email = null)
 		{
-			return Text(Post("?register", "Submit1", "txtUserName", name, "txtPassword", password, "txtConfirmPassword", confirm, "txtEmail", name + "@example.com"));
+			return Text(Post("?register", "Submit1", "txtUserName", name, "txtPassword", password, "txtConfirmPassword", confirm, "txtEmail", email ?? name + "@example.com"));
 		}
 
 		static string MailedCode(string name)
@@ -136,6 +136,8 @@ namespace cms.Tests
 			Assert.Contains("An email has been sent", page);
 			Assert.DoesNotContain("txtUserName", page);
 			Assert.Matches("^[0-9a-f]{32}$", MailedCode("erin"));
+			Register("tom&jerry", "secret", "secret", "tom@example.com");
+			Assert.Matches("^[0-9a-f]{32}$", MailedCode("tom&amp;jerry"));
 		}
 
 		[Fact]
@@ -143,6 +145,9 @@ namespace cms.Tests
 		{
 			Assert.Contains("Your passwords do not match!", Register("frank", "one", "two"));
 			Assert.Contains("There either is an account with that username", Register("bob", "other", "other"));
+			Assert.Contains("There either is an account with that username", Register(" bob", "other", "other", "bob@example.com"));
+			Assert.Contains("The e-mail address is not valid", Register("ivy", "secret", "secret", "ivy"));
+			Assert.Contains("An email has been sent", Register("ivy", "secret", "secret"));
 			Assert.Equal("", MailedCode("frank"));
 			Assert.Equal("", MailedCode("bob"));
 		}
@@ -152,6 +157,7 @@ namespace cms.Tests
 		{
 			Register("gina", "secret", "secret");
 			Assert.Contains("Your account has not been verified yet", Text(Post("?login", "btnLogin", "txtUserName", "gina", "txtPassword", "secret")));
+			Assert.Contains("That verification code is not valid", Text(Post("?verify", "Button1", "txtVerify", "nosuchcode")));
 			Assert.Contains("Your account has now been verified", Text(Post("?verify", "Button1", "txtVerify", MailedCode("gina"))));
 			LogIn("gina", "secret");
 		}
@@ -174,6 +180,8 @@ namespace cms.Tests
 			string page = Get("?profile=carol");
 			Assert.Contains("carol at new dot org", page);
 			Assert.Contains("<a href=\"https://carol.org/\">", page);
+			Post("?editprofile", "btnTopInput", "txtEmailAddress", "carol&co@new.org", "txtHomePage", "");
+			Assert.Contains("carol&amp;co at new dot org", Get("?profile=carol"));
 		}
 
 		[Fact]

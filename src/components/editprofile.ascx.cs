@@ -66,12 +66,17 @@ namespace cms.components
 			MyUpdateCommand.Parameters.AddWithValue("@UserHomepage", txtHomePage.Text.Trim());
 			MyUpdateCommand.Parameters.AddWithValue("@UserName", this.Context.User.Identity.Name);
 			MyConnection.Open();
-			MyUpdateCommand.ExecuteNonQuery();
+			try
+			{
+				MyUpdateCommand.ExecuteNonQuery();
+			}
+			finally
+			{
+				MyConnection.Close();
+				MyUpdateCommand.Dispose();
 
-			MyConnection.Close();
-			MyUpdateCommand.Dispose();
-
-			MyConnection.Dispose();
+				MyConnection.Dispose();
+			}
 
 			lblMessage.Text = "Changes Saved!";
 		}

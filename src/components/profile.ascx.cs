@@ -40,7 +40,7 @@ namespace cms.components
 			else
 			{
 				
-				lblEmailAddress.Text = ds.Tables["Users"].Rows[0]["User_email"].ToString().Trim().Replace("@", " at ").Replace(".", " dot ");
+				lblEmailAddress.Text = HttpUtility.HtmlEncode(ds.Tables["Users"].Rows[0]["User_email"].ToString().Trim().Replace("@", " at ").Replace(".", " dot "));
                 string homePage = ds.Tables["Users"].Rows[0]["User_Homepage"].ToString().Trim();
                 if (IsLinkableUrl(homePage))
                 {

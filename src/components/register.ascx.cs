@@ -57,6 +57,7 @@ namespace cms.components
 
 		protected void Submit1_ServerClick(object sender, System.EventArgs e)
 		{
+			if (!this.Page.IsValid) return;
 			if (txtPassword.Text != txtConfirmPassword.Text)
 			{
 				lblMessage.Text = "Your passwords do not match!";
@@ -67,7 +68,7 @@ namespace cms.components
 				//First see if there is already a user in the system with this username
 				SqlConnection MyConnection = new SqlConnection(ConfigurationSettings.AppSettings["connString"]);
 				SqlDataAdapter MyCommand = new SqlDataAdapter("SELECT User_ID FROM gk_USERS WHERE USER_Name=@UserName", MyConnection);
-				MyCommand.SelectCommand.Parameters.AddWithValue("@UserName", txtUserName.Text);
+				MyCommand.SelectCommand.Parameters.AddWithValue("@UserName", txtUserName.Text.Trim());
 				DataSet ds = new DataSet("ds");
 				MyCommand.Fill(ds, "user");
         
@@ -103,10 +104,16 @@ namespace cms.components
 				paramPassword.Value = Password;
           
 				MyConnection.Open();
-				MyInsertCommand.ExecuteNonQuery();      
-				MyConnection.Close();
-				MyConnection.Dispose();
-				MyInsertCommand.Dispose();
+				try
+				{
+					MyInsertCommand.ExecuteNonQuery();
+				}
+				finally
+				{
+					MyConnection.Close();
+					MyConnection.Dispose();
+					MyInsertCommand.Dispose();
+				}
 
 				//Send them an email
 
@@ -124,7 +131,7 @@ namespace cms.components
 				MyMail.To = txtEmail.Text.Trim();
 				MyMail.Subject = "Activate your account";
 				MyMail.BodyFormat = MailFormat.Html;
-				MyMail.Body = "<font face='Verdana' size=2>Account verification for [<strong>" + txtUserName.Text.Trim() + "</strong>]</p><p>In order to use your new account, you have to verify your account. Goto http://" + 
+				MyMail.Body = "<font face='Verdana' size=2>Account verification for [<strong>" + HttpUtility.HtmlEncode(txtUserName.Text.Trim()) + "</strong>]</p><p>In order to use your new account, you have to verify your account. Goto http://" + 
 
                     Request.ServerVariables["SERVER_NAME"] + Request.ServerVariables["url"].Replace("default.aspx", "") + "?verify and enter this code:</p><table width='250' border='0' cellspacing='0' cellpadding='0'><tr><td bgcolor='#D6D3CE'><strong>" + sb.ToString() + "</strong></td>  </tr></table></font>";    
 				

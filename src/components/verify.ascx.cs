@@ -49,13 +49,24 @@ namespace cms.components
 			SqlCommand MyVerifyCommand = new SqlCommand("UPDATE gk_USERS SET User_VerCode='0' WHERE User_VerCode=@VerCode", MyConnection);
 			MyVerifyCommand.Parameters.AddWithValue("@VerCode", txtVerify.Text.Trim());
 			MyConnection.Open();
-			MyVerifyCommand.ExecuteNonQuery();
+			int Rows;
+			try
+			{
+				Rows = MyVerifyCommand.ExecuteNonQuery();
+			}
+			finally
+			{
+				MyConnection.Close();
+				MyVerifyCommand.Dispose();
 
-			MyConnection.Close();
-			MyVerifyCommand.Dispose();
+				MyConnection.Dispose();
+			}
 
-			MyConnection.Dispose();
-
+			if (Rows == 0)
+			{
+				lblMessage.Text = "That verification code is not valid";
+				return;
+			}
 			lblMessage.Text= "Your account has now been verified, you can now login";
 		}
 	}
