@@ -12,7 +12,7 @@ namespace cms.components
 	using System.Security.Cryptography;
 	using System.Web.Mail;
 	/// <summary>
-	///		Summary description for Review.
+	///		Summary description for review.
 	/// </summary>
 	public class review : System.Web.UI.UserControl
 	{
