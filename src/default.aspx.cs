@@ -17,7 +17,7 @@ namespace cms
         
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
-			string strPage = Request.QueryString.HasKeys() ? Request.QueryString.GetKey(0).ToString().Trim() : Request.QueryString.ToString().Trim();            
+			string strPage = Request.QueryString.HasKeys() ? Request.QueryString.GetKey(0).Trim() : Request.QueryString.ToString().Trim();            
 			
 			System.Web.UI.Control MyC;
 			switch (strPage)

@@ -27,7 +27,7 @@ namespace cms.admin
 			{
 				SqlConnection MyConnection = new SqlConnection(ConfigurationSettings.AppSettings["connString"]);
 				SqlDataAdapter MyCommand = new SqlDataAdapter("SELECT User_IsAdmin FROM gk_Users WHERE USER_NAME=@UserName", MyConnection);
-				MyCommand.SelectCommand.Parameters.AddWithValue("@UserName", User.Identity.Name.ToString());
+				MyCommand.SelectCommand.Parameters.AddWithValue("@UserName", User.Identity.Name);
 				DataSet ds = new DataSet("ds");
 				MyCommand.Fill(ds, "Users");
                 

@@ -125,7 +125,7 @@ namespace cms.components
 				}
 				else
 				{
-					SmtpMail.SmtpServer = ConfigurationSettings.AppSettings["SmtpServer"].ToString().Trim();     
+					SmtpMail.SmtpServer = ConfigurationSettings.AppSettings["SmtpServer"].Trim();     
 				}
 				MyMail.From = "automailer@" + Request.ServerVariables["SERVER_NAME"];
 				MyMail.To = txtEmail.Text.Trim();
