@@ -89,10 +89,10 @@ namespace cms.components
 
 				//Generate the VerCode
 				RNGCryptoServiceProvider Rng = new RNGCryptoServiceProvider();
-				byte[] HashBytes = new byte[16];
-				Rng.GetBytes(HashBytes);
+				byte[] CodeBytes = new byte[16];
+				Rng.GetBytes(CodeBytes);
 				StringBuilder sb = new StringBuilder();
-				foreach (byte b in HashBytes)
+				foreach (byte b in CodeBytes)
 					sb.Append(b.ToString("x2"));
 
 				//Now create a password
@@ -150,10 +150,10 @@ namespace cms.components
 			byte[] ProvBytes = System.Text.Encoding.ASCII.GetBytes(Password);
 
 			byte[] HashBytes = Prov.ComputeHash(ProvBytes);
-			StringBuilder sb2 = new StringBuilder();
+			StringBuilder sb = new StringBuilder();
 			foreach (byte b in HashBytes)
-				sb2.Append(b.ToString("x2"));
-			return sb2.ToString();
+				sb.Append(b.ToString("x2"));
+			return sb.ToString();
 		}
 	}
 }
